@@ -10,12 +10,13 @@ public class PlayScreen : MonoBehaviour
     int number;
     void Start()
     {
+        // The game scene may have left the time scale almost at zero (pause, fail, complete).
+        Time.timeScale = 1f;
         //after level completed it will ducide which panel should show
         if (PlayUI.Isnextbutton)
         {
             playpanel.SetActive(false);
             levelpanel.SetActive(true);
-            Time.timeScale = 1f;
         }
     }
   /// <summary>

@@ -55,7 +55,7 @@ public class rockroad : MonoBehaviour
                 {//if button on water spray is on count will be increase (level 3 = 33, level 7 = 22, level 11 = 56 is level will be completed)
 
 
-                    test = true;
+                    water_bool = true;
                     // count goes up on every entry while spraying is on, so driving back and forth
                     // over a segment adds more than once.
                     PlayUI.count++;
@@ -120,12 +120,12 @@ public class rockroad : MonoBehaviour
     }
     void waterspray()
     {
-        if (test && !chk)
+        if (water_bool && !chk)
         {
             // Water raises a segment by 0.3, less than the 0.7 used for rolling and painting.
             gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + 0.3f, transform.position.z);
             chk = true;
-            test = false;
+            water_bool = false;
         }
         // Water targets use >=, so going past the target still completes the level.
         if (PlayerPrefs.GetInt("level_number") == 3 && PlayUI.count >= 33)
