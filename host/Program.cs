@@ -68,7 +68,7 @@ public static class Program
     // A button calls the public method of that name on the active script that has it.
     static void Press(string method, object[] args)
     {
-        foreach (var script in EngineLoop.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>()))
+        foreach (var script in EngineLoop.Scripts())
         {
             var target = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
             if (target == null || target.GetParameters().Length != args.Length) continue;

@@ -330,7 +330,7 @@ namespace UnityEngine
             gameObject.transform.children.ToList().ForEach(t => Wake(t.gameObject));
         }
 
-        static MonoBehaviour[] Scripts()
+        public static MonoBehaviour[] Scripts()
         {
             return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToArray();
         }
