@@ -33,6 +33,8 @@ public class LevelComplete_fail : MonoBehaviour
              OnCompleteimg.SetActive(true);
              camera.GetComponent<Animator>().SetBool("camera_anim",true);
              StartCoroutine("OnComplete");
+             //the countdown stops, so it cannot fail the finished level
+             FindObjectOfType<PlayUI>().StopCoroutine("TimeLeft");
              IsComplete=true;
          }
 

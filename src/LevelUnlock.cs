@@ -41,7 +41,7 @@ public class LevelUnlock : MonoBehaviour
         }
 
         //Unlock the reached levels
-        for (int i = 0; i < PlayerPrefs.GetInt("lockCity") - 1; i++)
+        for (int i = 0; i < PlayerPrefs.GetInt("lockCity") - 1 && i < lockbtn.Length; i++)
         {
             //Hide the level panel lock item
             lockbtn[i].SetActive(false);

@@ -51,7 +51,7 @@ public class PlayUI : MonoBehaviour
             m_IsPauseOfScreen=false;
         }
           playpanel.SetActive(false); //disable play panel
-          StartCoroutine(Pause());
+          StartCoroutine("Pause");
     }
     public IEnumerator Pause()
     {
@@ -68,6 +68,7 @@ public class PlayUI : MonoBehaviour
         }
       
         levelpause.SetActive(false);
+        StopCoroutine("Pause");
         Time.timeScale = 1;
     }
     public void OnReplay() //replay the level from first to last

@@ -61,21 +61,21 @@ public class cranehand : MonoBehaviour
             {
                hand_stone.SetActive(false);
                s3.SetActive(true);
-               stone1.SetActive(false);
+               stone2.SetActive(false);
                test=false;
             }
             if(num==4)
             {
                hand_stone.SetActive(false);
                s4.SetActive(true);
-               stone2.SetActive(false);
+               stone3.SetActive(false);
                test=false;
             }
             if(num==5)
             {
                hand_stone.SetActive(false);
                s5.SetActive(true);
-               stone3.SetActive(false);
+               stone4.SetActive(false);
                test=false;
                Debug.Log("ajkdk adjfklf          ..........");
               // Further drops push num past 5 and match no branch.

@@ -24,6 +24,8 @@ public class road_painter : MonoBehaviour
         if (col.gameObject.tag == "win") //on complete road open level complete panel
         {
             lvlcompletepanel.SetActive(true);
+            //the stop below keeps LevelComplete_fail.OnComplete from advancing the level, so it is done here
+            PlayerPrefs.SetInt("level_number", PlayerPrefs.GetInt("level_number") + 1);
             Time.timeScale=0.0001f;
         }
         if(col.gameObject.tag=="water")

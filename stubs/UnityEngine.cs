@@ -21,6 +21,12 @@ namespace UnityEngine
             if (gameObject != null) gameObject.Kill(); else obj.destroyed = true;
         }
 
+        // The first active script of that type.
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return EngineLoop.Scripts().OfType<T>().FirstOrDefault();
+        }
+
         // A destroyed object compares equal to null, as in the engine.
         public static bool operator ==(Object a, Object b)
         {
@@ -186,7 +192,15 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine((IEnumerator)GetType().GetMethod(methodName, Any).Invoke(this, null));
+            var coroutine = StartCoroutine((IEnumerator)GetType().GetMethod(methodName, Any).Invoke(this, null));
+            coroutine.methodName = methodName;
+            return coroutine;
+        }
+
+        // Stops this script's coroutines that were started by that name.
+        public void StopCoroutine(string methodName)
+        {
+            EngineLoop.coroutines.ForEach(c => c.done |= c.owner == this && c.methodName == methodName);
         }
 
         public static void print(object message)
@@ -218,6 +232,7 @@ namespace UnityEngine
         double resumeAt;
         long frame;
         internal bool done;
+        internal string methodName;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -228,7 +243,7 @@ namespace UnityEngine
         // null waits one frame; WaitForSeconds waits that much game time.
         internal bool Due
         {
-            get { return !owner.destroyed && EngineLoop.frameCount > frame && EngineLoop.time >= resumeAt; }
+            get { return !done && !owner.destroyed && EngineLoop.frameCount > frame && EngineLoop.time >= resumeAt; }
         }
 
         internal void Step()

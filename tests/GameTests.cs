@@ -125,6 +125,11 @@ public class GameTests
         Run("press levelselection 1", "wait 3", "press OnHome");
         Assert.Equal("MainMenu", EngineLoop.sceneName);
         Assert.True(Hidden(Names("lockbtn", 2, 4)) && Shown(Names("lockbtn", 5, 12)));
+
+        // After the last level.
+        Boot(13);
+        Assert.True(Hidden(Names("lockbtn", 2, 12)));
+        Assert.DoesNotContain("exception", output.ToString());
     }
 
     [Fact]
@@ -202,6 +207,8 @@ public class GameTests
         Assert.Equal(1, Time.timeScale);
         Run("press OnPause", "press OnPause", "press OnResume");
         Assert.True(Hidden("levelpause", "playpanel"));
+        Run("wait 1.5");
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -386,6 +393,7 @@ public class GameTests
         Run("touch road_painter win4");
         Assert.True(Shown("levelcomplete"));
         Assert.Equal(0.0001f, Time.timeScale);
+        Assert.Equal(5, PlayerPrefs.GetInt("level_number"));
 
         Play(4);
         Run("touch road_painter water");
