@@ -14,12 +14,12 @@ public class cranehand : MonoBehaviour
     public GameObject playpanel,s1,s2,s3,s4,s5;
     public GameObject TipsBox;
      public Text message;
-    bool test;
-    int num;
+    bool holding_stone;
+    int drop_count;
     void Start()
     {
         Time.timeScale=1;
-        test=false;
+        holding_stone=false;
     }
     void Update()
     {
@@ -33,52 +33,50 @@ public class cranehand : MonoBehaviour
         {
             Debug.Log("hand collide with rock");
             hand_stone.SetActive(true);
-            // test is the "holding a rock" flag. A "trolly" contact counts only after a rock has
-            // been picked up.
-            test=true;
+            // A "trolly" contact counts only after a rock has been picked up.
+            holding_stone=true;
             Debug.Log("test value on trigger enter");
         }
-        if(col.gameObject.tag=="trolly"&&test)
+        if(col.gameObject.tag=="trolly"&&holding_stone)
         {
             Debug.Log("trolllllyyyyyy");
-              // num counts drops, and s1 to s5 show the load filling up. After the fifth drop the
-              // truck phase starts.
-              num++;
-            if(num==1)
+              // s1 to s5 show the load filling up. After the fifth drop the truck phase starts.
+              drop_count++;
+            if(drop_count==1)
             {
                 hand_stone.SetActive(false);
                 s1.SetActive(true);
-                test=false;
+                holding_stone=false;
             }
-            if(num==2)
+            if(drop_count==2)
             {
                 hand_stone.SetActive(false);
                 s2.SetActive(true);
                 stone1.SetActive(false);
-                test=false;
+                holding_stone=false;
             }
-            if(num==3)
+            if(drop_count==3)
             {
                hand_stone.SetActive(false);
                s3.SetActive(true);
                stone2.SetActive(false);
-               test=false;
+               holding_stone=false;
             }
-            if(num==4)
+            if(drop_count==4)
             {
                hand_stone.SetActive(false);
                s4.SetActive(true);
                stone3.SetActive(false);
-               test=false;
+               holding_stone=false;
             }
-            if(num==5)
+            if(drop_count==5)
             {
                hand_stone.SetActive(false);
                s5.SetActive(true);
                stone4.SetActive(false);
-               test=false;
+               holding_stone=false;
                Debug.Log("ajkdk adjfklf          ..........");
-              // Further drops push num past 5 and match no branch.
+              // Further drops push drop_count past 5 and match no branch.
               StartCoroutine("start_truck");
             }
         }
