@@ -9,16 +9,15 @@ public class rockroad : MonoBehaviour
 { /*this class for levels 2 to 12 (rolling, water spray and road paint)*/
     public GameObject water;
     public GameObject win3, win7, win11, win4, win8, win12;
-    bool chk,water_bool,test,go;
-    int num;
+    bool raised,water_bool,paint_bool,painted;
     // Use this for initialization
     void Start()
     {
         // The PlayUI statics persist across scenes, so each segment resets them at start.
-        chk = false;
-        go=false;
+        raised = false;
+        painted=false;
         water_bool = false;
-        test = false;
+        paint_bool = false;
         PlayUI.ispaint = false;
         PlayUI.iswater = false;
         PlayUI.count = 0;
@@ -36,12 +35,12 @@ public class rockroad : MonoBehaviour
         { // rocked road 
             if (PlayerPrefs.GetInt("level_number") == 2 ||PlayerPrefs.GetInt("level_number") == 6|| PlayerPrefs.GetInt("level_number") == 10)
             {
-                if (!chk)
+                if (!raised)
                 {
                     Debug.Log("collider on rocked road");
-                    // chk makes sure each segment is raised only once, by 0.7 for rolling.
+                    // Each segment is raised only once, by 0.7 for rolling.
                     gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + 0.7f, transform.position.z);
-                    chk = true;
+                    raised = true;
                 }
 
             }
@@ -76,7 +75,7 @@ public class rockroad : MonoBehaviour
 
 
                     Debug.Log("paint button enter");
-                    test = true;
+                    paint_bool = true;
                     PlayUI.count++;
                 }
 
@@ -87,18 +86,18 @@ public class rockroad : MonoBehaviour
     }
     void roadpaint()
     {
-        if (test)
+        if (paint_bool)
         {
-            Debug.Log("test value      " + test.ToString());
-            // chk is shared with the rolling and water paths. A segment that has already been
+            Debug.Log("test value      " + paint_bool.ToString());
+            // raised is shared with the rolling and water paths. A segment that has already been
             // raised is not raised again.
-            if (!go && !chk)
+            if (!painted && !raised)
             {
-                Debug.Log("chk value       " + go.ToString());
+                Debug.Log("chk value       " + painted.ToString());
                 gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + 0.7f, transform.position.z);
-                go = true;
-                chk = true;
-                test = false;
+                painted = true;
+                raised = true;
+                paint_bool = false;
 
             }
         }
@@ -120,11 +119,11 @@ public class rockroad : MonoBehaviour
     }
     void waterspray()
     {
-        if (water_bool && !chk)
+        if (water_bool && !raised)
         {
             // Water raises a segment by 0.3, less than the 0.7 used for rolling and painting.
             gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + 0.3f, transform.position.z);
-            chk = true;
+            raised = true;
             water_bool = false;
         }
         // Water targets use >=, so going past the target still completes the level.
