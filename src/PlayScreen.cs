@@ -73,29 +73,29 @@ public class PlayScreen : MonoBehaviour
         levelpanel.SetActive(false);
     }
     
-     public void levelselection(int a)
+     public void levelselection(int level)
      {
          //level intiation according to number
          Debug.Log("level active   "+PlayerPrefs.GetInt("level_number"));
-         // Level 1 is always open. For level a the lock button is lockbtn[a - 2], so a must be in
-         // the range 1 to lockbtn.Length + 1.
-         if(a==1)
+         // Level 1 is always open. Any other level's lock button is lockbtn[level - 2], so level must
+         // be in the range 1 to lockbtn.Length + 1.
+         if(level==1)
          {
-             PlayerPrefs.SetInt("level_number", a);
+             PlayerPrefs.SetInt("level_number", level);
              loadingpanel.SetActive(true);
              StartCoroutine("loading");
          }else{
-              if (LevelUnlock._instance.lockbtn[a - 2].activeSelf)
+              if (LevelUnlock._instance.lockbtn[level - 2].activeSelf)
           {
               ADManager._instance.androidToast("观看完整视频可获得奖励");
               // The level opens only through the ad callback. It is unlocked, but not loaded at
               // once.
-              ADManager._instance.showVideo(()=>{Levellock(a);}, null);
+              ADManager._instance.showVideo(()=>{Levellock(level);}, null);
              
           }
           else
           {
-              PlayerPrefs.SetInt("level_number", a); //number should be set as according to level
+              PlayerPrefs.SetInt("level_number", level); //number should be set as according to level
         loadingpanel.SetActive(true);
         StartCoroutine("loading");
           }
@@ -103,13 +103,13 @@ public class PlayScreen : MonoBehaviour
          
      }
      /// <summary>
-     /// Sets level_number to num and reruns InitLockBt. Every level below num is also unlocked,
-     /// because lockCity is raised to num.
+     /// Sets level_number to level and reruns InitLockBt. Every level below it is also unlocked,
+     /// because lockCity is raised to it.
      /// </summary>
-     public void Levellock(int num)
+     public void Levellock(int level)
      {
-         Debug.Log(num);
-         PlayerPrefs.SetInt("level_number",num);
+         Debug.Log(level);
+         PlayerPrefs.SetInt("level_number",level);
          LevelUnlock._instance.InitLockBt();
      }
     /// <summary>
