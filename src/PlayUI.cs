@@ -22,7 +22,7 @@ public class PlayUI : MonoBehaviour
     public static int count;
      public static bool IsSplashShow;
     int cam,num,time;
-    bool m_Islevel1, m_IsPauseOfScreen;
+    bool m_Islevel1, m_WasPlaypanelHidden;
     void Start()
     {
         // execute the instance of Level() method which is used to set the current  level prefab
@@ -46,9 +46,9 @@ public class PlayUI : MonoBehaviour
         // back wrongly.
         if(!playpanel.activeInHierarchy)
         {
-            m_IsPauseOfScreen=true;
+            m_WasPlaypanelHidden=true;
         }else{
-            m_IsPauseOfScreen=false;
+            m_WasPlaypanelHidden=false;
         }
           playpanel.SetActive(false); //disable play panel
           StartCoroutine("Pause");
@@ -62,7 +62,7 @@ public class PlayUI : MonoBehaviour
     }
     public void OnResume() //resume the game to its default state
     {
-        if(!m_IsPauseOfScreen)
+        if(!m_WasPlaypanelHidden)
         {
              playpanel.SetActive(true);
         }
